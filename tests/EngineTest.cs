@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -14,6 +15,23 @@ public abstract class EngineTest : IDisposable
 	}
 
 	public void Dispose() => Engine.Reset();
+
+	protected static void Load(string scene)
+	{
+		Engine.AddScene("menu", Scenes.Menu);
+		Engine.AddScene("game", Scenes.Game);
+		SceneManager.LoadScene(scene);
+		Engine.Frame(0f);
+	}
+
+	/// <summary>A ship from the game scene's prefab, as SteamUser spawns one.</summary>
+	protected static Ship Spawn(bool mine)
+	{
+		Load("game");
+		GameObject player = UnityEngine.Object.Instantiate(MultiplayerData.Instance.playerObject);
+		player.GetComponent<ShipSync>().setIsMine(mine);
+		return player.GetComponent<Ship>();
+	}
 
 	protected static void Run(int frames, float deltaTime = 0.02f)
 	{

@@ -12,4 +12,64 @@ public class ShipTests : EngineTest
 		Run(50);
 		Assert.True(Vector3.Distance(Vector3.right, asteroid.transform.forward) < 0.04f);
 	}
+
+	static GameObject Sphere(Vector3 position, float radius)
+	{
+		var sphere = new GameObject("Sphere");
+		sphere.transform.position = position;
+		sphere.AddComponent<SphereCollider>().radius = radius;
+		return sphere;
+	}
+
+	[Fact]
+	public void FighterTurnsTowardsItsTargetAndAwayFromWhatIsInItsPath()
+	{
+		Sphere(new Vector3(30f, 0f, 0f), 1f).AddComponent<Rigidbody>().gameObject.AddComponent<ShipController>();
+		FighterAI fighter = new GameObject("Fighter").AddComponent<FighterAI>();
+		Run(25);
+		Assert.True(fighter.transform.forward.x > 0.1f);
+
+		Engine.Reset();
+		Sphere(new Vector3(30f, 0f, 0f), 1f).AddComponent<Rigidbody>().gameObject.AddComponent<ShipController>();
+		Sphere(new Vector3(0f, 0f, 15f), 3f);
+		fighter = new GameObject("Fighter").AddComponent<FighterAI>();
+		Run(25);
+		Assert.True(fighter.transform.forward.x < 0f);
+	}
+
+	[Fact]
+	public void ShipDiesHeadOnAndBouncesOffAGraze()
+	{
+		Ship ship = Spawn(true);
+		Run(1);
+		Sphere(new Vector3(0f, 0f, 5f), 1f);
+		ship.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 20f);
+		Run(10);
+		Assert.True(ship.transform.position.z < 2.5f);
+		Assert.Equal(100f, ship.shield);
+		Assert.True(ship.bumpSource.isPlaying);
+
+		Engine.Reset();
+		ship = Spawn(true);
+		Run(1);
+		Sphere(new Vector3(2.9f, 0f, 5f), 1f);
+		ship.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 20f);
+		Run(20);
+		Assert.True(ship.GetComponent<Rigidbody>().velocity.x < -2f);
+		Assert.InRange(ship.shield, 50f, 95f);
+		Assert.Equal(100f, ship.health);
+	}
+
+	[Fact]
+	public void SimulatedSyncShowsTheShipWhereItWasTickDelaySamplesAgo()
+	{
+		var source = new GameObject("Source");
+		source.AddComponent<Rigidbody>().velocity = Vector3.right;
+		SimulatedSync sync = source.AddComponent<SimulatedSync>();
+		sync.TickDelay = 5;
+		sync.syncTarget = new GameObject("Target").AddComponent<Ship>();
+		sync.syncTarget.enabled = false;
+		Run(150);
+		Assert.InRange(sync.syncTarget.transform.position.x, source.transform.position.x - 0.65f, source.transform.position.x - 0.35f);
+	}
 }
