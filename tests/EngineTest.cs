@@ -24,6 +24,15 @@ public abstract class EngineTest : IDisposable
 		Engine.Frame(0f);
 	}
 
+	/// <summary>Clicks Host in the menu.</summary>
+	protected static void Host()
+	{
+		Load("menu");
+		Run(2);
+		Engine.Type('1');
+		Run(5);
+	}
+
 	/// <summary>A ship from the game scene's prefab, as SteamUser spawns one.</summary>
 	protected static Ship Spawn(bool mine)
 	{

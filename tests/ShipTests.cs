@@ -72,4 +72,24 @@ public class ShipTests : EngineTest
 		Run(150);
 		Assert.InRange(sync.syncTarget.transform.position.x, source.transform.position.x - 0.65f, source.transform.position.x - 0.35f);
 	}
+
+	[Fact]
+	public void OwnShipFliesUnderTheThrottleKey()
+	{
+		Host();
+		Engine.Type('l');
+		Run(5);
+		Ship ship = Ship.PlayerShip;
+		for (int i = 0; i < 100; i++)
+		{
+			Engine.Type('w');
+			Run(1);
+		}
+		Assert.True(ship.transform.position.z > 1f);
+		string hud = GameObject.Find("SpeedUI").GetComponent<UnityEngine.UI.Text>().text;
+		Assert.DoesNotContain("THR: 000", hud);
+		Assert.DoesNotContain("SPD: 000", hud);
+		Assert.True(ship.Throttle > 0f);
+		Assert.Equal(ship.Throttle, GameObject.Find("ThrottleFill").GetComponent<UnityEngine.UI.Image>().fillAmount);
+	}
 }
