@@ -15,6 +15,10 @@ public class Packet
 	public string param8;
 	public string param9;
 
+	private Packet()
+	{
+	}
+
 	public Packet(
 		PacketType packetType,
 		object param0 = null, object param1 = null, object param2 = null, object param3 = null, object param4 = null,

@@ -30,7 +30,7 @@ public class Ship : MonoBehaviour
     public float throttleSpeed = 0.5f;
 
     /// <summary>
-    /// The last Ship to run Start becomes PlayerShip.
+    /// The own ship (sync.isMine) becomes PlayerShip when it runs Start.
     /// </summary>
     private static Ship playerShip;
     ShipSync sync;
@@ -54,7 +54,7 @@ public class Ship : MonoBehaviour
         physics = GetComponent<ShipPhysics>();
         sync = GetComponent<ShipSync>();
 
-        playerShip = this;
+        if (sync.isMine) playerShip = this;
     }
 
     public void updateCanvasItems()
@@ -163,6 +163,7 @@ public class Ship : MonoBehaviour
 
         if (healthImage != null) healthImage.fillAmount = health / maxHealth;
         if (shieldImage != null) shieldImage.fillAmount = shield / maxShield;
+        SteamTransfer.sendPacket(new Packet(PacketType.ShipHealth, sync.owner, health, shield), false);
         return isAlive;
     }
 
@@ -186,7 +187,7 @@ public class Ship : MonoBehaviour
         {
             SteamTransfer.sendPacket(
             new Packet(
-            PacketType.ShipWeaponStatus, true, secondary, null, null, null, null, null, null, null, null),
+            PacketType.ShipWeaponStatus, sync.owner, true, secondary, null, null, null, null, null, null, null),
             false);
         }
     }
@@ -207,7 +208,7 @@ public class Ship : MonoBehaviour
         {
             SteamTransfer.sendPacket(
             new Packet(
-            PacketType.ShipWeaponStatus, false, secondary, null, null, null, null, null, null, null, null),
+            PacketType.ShipWeaponStatus, sync.owner, false, secondary, null, null, null, null, null, null, null),
             false);
         }
     }
@@ -217,7 +218,7 @@ public class Ship : MonoBehaviour
         int numCollisionEvents = 1;
         // Damage equals the number of particle hits this call, or 1 when no source object is
         // given.
-        if (other != null) numCollisionEvents = other.GetComponent<ParticleSystem>().GetCollisionEvents(other, collisionEvents);
+        if (other != null) numCollisionEvents = other.GetComponent<ParticleSystem>().GetCollisionEvents(gameObject, collisionEvents);
         if (sync.isMine)
         {
             doDamage(numCollisionEvents);

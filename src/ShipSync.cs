@@ -66,13 +66,13 @@ public class ShipSync : MonoBehaviour
 		}
 		else if (packet.packetType == PacketType.ShipHealth)
 		{
-			ship.health = float.Parse(packet.param0);
-			ship.shield = float.Parse(packet.param1);
+			ship.health = float.Parse(packet.param1);
+			ship.shield = float.Parse(packet.param2);
 		}
 		else if (packet.packetType == PacketType.ShipWeaponStatus)
 		{
-			bool isStart = bool.Parse(packet.param0);
-			bool isPrimary = bool.Parse(packet.param1);
+			bool isStart = bool.Parse(packet.param1);
+			bool isPrimary = bool.Parse(packet.param2);
 			if (isStart)
 				ship.startShooting(isPrimary);
 			else

@@ -33,4 +33,11 @@ public class PacketTests
 	{
 		Assert.Equal("ShipHealth\n0: 5\n2: 3\n", new Packet(PacketType.ShipHealth, 5, null, 3).ToString());
 	}
+
+	[Fact]
+	public void PacketSerializerRoundTripsAPacket()
+	{
+		Packet packet = PacketSerializer.Deserialize(PacketSerializer.Serialize(new Packet(PacketType.ShipStatus, 3, "b")));
+		Assert.Equal("ShipStatus\n0: 3\n1: b\n", packet.ToString());
+	}
 }

@@ -99,4 +99,40 @@ public class SteamTests : EngineTest
 		Assert.Contains("Spawn", log.ToString());
 		Assert.DoesNotContain("ShipStatus", log.ToString());
 	}
+
+	[Fact]
+	public void ShipPacketsFromAnotherPlayerReachItsCopy()
+	{
+		HostWithGuest();
+		Engine.Type('l');
+		Run(5);
+		Ship own = Ship.PlayerShip;
+		Assert.True(own.GetComponent<ShipSync>().isMine);
+		Ship copy = UnityEngine.Object.FindObjectsOfType<ShipSync>().Single(s => s.owner == guest.SteamId).GetComponent<Ship>();
+		void Send(Packet packet)
+		{
+			byte[] bytes = Encoding.UTF8.GetBytes(JsonUtility.ToJson(packet));
+			guest.Networking.SendP2PPacket(me.SteamId, bytes, bytes.Length);
+		}
+		Send(new Packet(PacketType.ShipStatus, guest.SteamId, new Vector3(0f, 0f, -10f), Quaternion.identity));
+		Run(10);
+		Send(new Packet(PacketType.ShipWeaponStatus, guest.SteamId, true, false));
+		Run(20);
+		Assert.True(copy.GetComponentInChildren<WeaponSound>().isPlaying);
+		Assert.Equal(100f, own.health);
+		Assert.InRange(own.shield, 90f, 99f);
+		Assert.Equal(0f, own.shield % 1f);
+		Send(new Packet(PacketType.ShipHealth, guest.SteamId, 50f, 20f));
+		Run(2);
+		Assert.Equal(50f, copy.health);
+		Assert.Equal(20f, copy.shield);
+
+		Engine.Type(' ');
+		Run(2);
+		List<Packet> received = GuestReceives();
+		Packet health = received.Last(p => p.packetType == PacketType.ShipHealth);
+		Assert.Equal(new[] { me.SteamId.ToString(), own.health.ToString(), own.shield.ToString() }, new[] { health.param0, health.param1, health.param2 });
+		Packet weapon = received.Last(p => p.packetType == PacketType.ShipWeaponStatus);
+		Assert.Equal(new[] { me.SteamId.ToString(), "True", "False" }, new[] { weapon.param0, weapon.param1, weapon.param2 });
+	}
 }
