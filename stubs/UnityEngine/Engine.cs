@@ -34,7 +34,7 @@ namespace UnityEngine
 			foreach (GameObject root in objects.Where(g => g.transform.parent == null).ToList()) Kill(root);
 			destroyed.Clear();
 			coroutines.Clear();
-			Input.typed.Clear();
+			Input.Clear();
 			pendingScene = null;
 			paused = false;
 		}
@@ -47,6 +47,8 @@ namespace UnityEngine
 				Input.typed.Clear();
 				paused = false;
 			}
+			// As Unity's maximumDeltaTime: a long pause does not run the game on at once.
+			deltaTime = Mathf.Min(deltaTime, 1f / 3f);
 			Time.frameDeltaTime = deltaTime;
 			Time.time += deltaTime;
 			Input.Tick();
@@ -229,6 +231,13 @@ namespace UnityEngine
 		static HashSet<char> down = new HashSet<char>(), up = new HashSet<char>();
 		static List<int> clicks = new List<int>();
 		public static Vector3 mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+
+		internal static void Clear()
+		{
+			typed.Clear();
+			held.Clear();
+			clicks.Clear();
+		}
 
 		internal static void Tick()
 		{
