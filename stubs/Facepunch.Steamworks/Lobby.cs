@@ -32,16 +32,17 @@ namespace Facepunch.Steamworks
 
 		static string[] Lines(string text) => (text + "\n\n\n\n").Split('\n');
 		string[] Read() => Lines(Client.Edit("lobby." + CurrentLobby));
-		void Write(int line, object value) => Client.Edit("lobby." + CurrentLobby, text =>
+		/// <summary>Changes one line of the lobby's file while it is locked, so that another program's change in between is not lost.</summary>
+		void Write(int line, Func<string, object> change) => Client.Edit("lobby." + CurrentLobby, text =>
 		{
 			string[] lines = Lines(text).Take(5).ToArray();
-			lines[line] = value.ToString();
+			lines[line] = change(lines[line]).ToString();
 			return string.Join("\n", lines);
 		});
 
 		public bool IsValid => CurrentLobby != 0;
-		public string Name { get => Read()[0]; set => Write(0, value); }
-		public bool Joinable { get => Read()[3] == "True"; set => Write(3, value); }
+		public string Name { get => Read()[0]; set => Write(0, line => value); }
+		public bool Joinable { get => Read()[3] == "True"; set => Write(3, line => value); }
 		public int MaxMembers => int.Parse(Read()[2]);
 		public int NumMembers => GetMemberIDs().Length;
 		public ulong Owner => GetMemberIDs().FirstOrDefault();
@@ -87,7 +88,7 @@ namespace Facepunch.Steamworks
 		internal void Leave()
 		{
 			if (!IsValid) return;
-			Write(4, string.Join(" ", GetMemberIDs().Where(id => id != client.SteamId)));
+			Write(4, line => string.Join(" ", Members(line).Where(id => id != client.SteamId)));
 			CurrentLobby = 0;
 			members = new ulong[0];
 			client.Present(true);
