@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class Convert
@@ -15,9 +16,9 @@ public class Convert
 		string[] sArray = sVector.Split(',');
 		// store as a Vector3
 		return new Vector3(
-			float.Parse(sArray[0]),
-			float.Parse(sArray[1]),
-			float.Parse(sArray[2]));
+			float.Parse(sArray[0], CultureInfo.InvariantCulture),
+			float.Parse(sArray[1], CultureInfo.InvariantCulture),
+			float.Parse(sArray[2], CultureInfo.InvariantCulture));
 	}
 
 	public static Quaternion Quaternion(string sQuaternion)
@@ -28,10 +29,10 @@ public class Convert
 		}
 		string[] sArray = sQuaternion.Split(',');
 		return new Quaternion(
-			float.Parse(sArray[0]),
-			float.Parse(sArray[1]),
-			float.Parse(sArray[2]),
-			float.Parse(sArray[3]));
+			float.Parse(sArray[0], CultureInfo.InvariantCulture),
+			float.Parse(sArray[1], CultureInfo.InvariantCulture),
+			float.Parse(sArray[2], CultureInfo.InvariantCulture),
+			float.Parse(sArray[3], CultureInfo.InvariantCulture));
 	}
 }
 

@@ -84,11 +84,11 @@ public class FighterAI : MonoBehaviour
 
             // A hit on one side pushes away from it. Left is checked before right, and up before
             // down, so the second ray is cast only when the first misses.
-            if (Physics.Raycast(localLeftOffset, transform.forward, out hit, detectionDistance)) raycastOffset += Vector3.right * localRayStep;
-            else if (Physics.Raycast(localRightOffset, transform.forward, out hit, detectionDistance)) raycastOffset += Vector3.left * localRayStep;
+            if (Physics.Raycast(localLeftOffset, transform.forward, out hit, detectionDistance)) raycastOffset += Vector3.up * localRayStep;
+            else if (Physics.Raycast(localRightOffset, transform.forward, out hit, detectionDistance)) raycastOffset += Vector3.down * localRayStep;
 
-            if (Physics.Raycast(localUpOffset, transform.forward, out hit, detectionDistance)) raycastOffset += Vector3.down * localRayStep;
-            else if (Physics.Raycast(localDownOffset, transform.forward, out hit, detectionDistance)) raycastOffset += Vector3.up * localRayStep;
+            if (Physics.Raycast(localUpOffset, transform.forward, out hit, detectionDistance)) raycastOffset += Vector3.right * localRayStep;
+            else if (Physics.Raycast(localDownOffset, transform.forward, out hit, detectionDistance)) raycastOffset += Vector3.left * localRayStep;
 
         }
         Debug.Log(raycastOffset);

@@ -30,6 +30,11 @@ public class LobbyList : MonoBehaviour
 		RefreshLobbyList();
 	}
 
+	void OnDestroy()
+	{
+		if (Client.Instance != null) Client.Instance.Lobby.OnUserInvitedToLobby -= OnUserInvitedToLobby;
+	}
+
 	public void RefreshLobbyList()
 	{
 		Client.Instance.Friends.Refresh();

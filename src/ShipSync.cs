@@ -40,7 +40,7 @@ public class ShipSync : MonoBehaviour
 		{
 			float p = time_gone / (1f / UpdateRate);
 			p = Mathf.Min(p, 1f);
-			transform.position = Vector3.Slerp(old_pos, new_pos, p);
+			transform.position = Vector3.Lerp(old_pos, new_pos, p);
 			transform.rotation = Quaternion.Slerp(old_rot, new_rot, p);
 		}
 		else

@@ -38,7 +38,7 @@ public class SimulatedSync : MonoBehaviour {
         if (positions.Count >= TickDelay) {
             // Blends only the two oldest buffered samples, so the shown motion lags by roughly
             // TickDelay samples; at 50 and 10 per second that is about five seconds.
-            syncTarget.transform.position = Vector3.Slerp(positions[0], positions[1], time_gone / (1.0f / UpdateRate));
+            syncTarget.transform.position = Vector3.Lerp(positions[0], positions[1], time_gone / (1.0f / UpdateRate));
         }
 
         if (rotations.Count >= TickDelay) {

@@ -8,6 +8,11 @@ public class SteamHost : MonoBehaviour
 {
 	void OnLobbyCreated(bool success)
 	{
+		if (!success)
+		{
+			Debug.Log("lobby creation failed");
+			return;
+		}
 		Client.Instance.Lobby.Name = Client.Instance.Username + "'s room";
 		Client.Instance.Lobby.Joinable = true;
 		Debug.Log("lobby created: " + Client.Instance.Lobby.CurrentLobby);
@@ -38,7 +43,7 @@ public class SteamHost : MonoBehaviour
 
 	private void Update()
 	{
-		if (Input.GetKeyDown(KeyCode.L))
+		if (Input.GetKeyDown(KeyCode.L) && Client.Instance.Lobby.Joinable)
 		{
 			StartGame();
 		}
@@ -46,6 +51,7 @@ public class SteamHost : MonoBehaviour
 
 	private void OnGUI()
 	{
+		if (Client.Instance == null) return;
 		GUI.TextField(new Rect(0, 20, 100, 20), Client.Instance.Lobby.CurrentLobby + "");
 	}
 

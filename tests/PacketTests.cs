@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -6,6 +7,8 @@ public class PacketTests
 	[Fact]
 	public void ConvertReadsBackWhatVectorsAndQuaternionsPrint()
 	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		var vector = new Vector3(1.5f, -2f, 300.25f);
 		Assert.True(vector == Convert.Vector3(vector.ToString()));
 		Quaternion rotation = Quaternion.LookRotation(new Vector3(1f, 2f, 3f));
@@ -13,6 +16,7 @@ public class PacketTests
 		Assert.Equal(rotation.ToString(), read.ToString());
 		Assert.Equal("(0.00, 1.00, 0.00)", Vector3.up.ToString());
 		Assert.Equal("(0.00000, 0.00000, 0.00000, 1.00000)", Quaternion.identity.ToString());
+		CultureInfo.CurrentCulture = culture;
 	}
 
 	[Fact]

@@ -31,10 +31,11 @@ public class ShipTests : EngineTest
 
 		Engine.Reset();
 		Sphere(new Vector3(30f, 0f, 0f), 1f).AddComponent<Rigidbody>().gameObject.AddComponent<ShipController>();
-		Sphere(new Vector3(0f, 0f, 15f), 3f);
+		Sphere(new Vector3(1.5f, 0f, 15f), 1f);
 		fighter = new GameObject("Fighter").AddComponent<FighterAI>();
 		Run(25);
-		Assert.True(fighter.transform.forward.x < 0f);
+		Assert.True(fighter.transform.forward.x < -0.01f);
+		Assert.InRange(fighter.transform.forward.y, -0.001f, 0.001f);
 	}
 
 	[Fact]

@@ -81,7 +81,9 @@ public class SteamTests : EngineTest
 
 		SteamUser.packetTracker = true;
 		Engine.Type('l');
-		Run(10);
+		Run(40);
+		Engine.Type('l');
+		Run(2);
 		SteamUser.packetTracker = false;
 		Assert.False(me.Lobby.Joinable);
 		Assert.True(StaticGameObjects.Instance.GameCanvas.activeSelf);
@@ -95,6 +97,7 @@ public class SteamTests : EngineTest
 
 		List<Packet> received = GuestReceives();
 		Assert.Equal(new[] { PacketType.LobbyStart, PacketType.Spawn, PacketType.Spawn }, received.Take(3).Select(p => p.packetType));
+		Assert.Equal(2, received.Count(p => p.packetType == PacketType.Spawn));
 		Assert.Contains(received, p => p.packetType == PacketType.ShipStatus && p.param0 == me.SteamId.ToString());
 		Assert.Contains("Spawn", log.ToString());
 		Assert.DoesNotContain("ShipStatus", log.ToString());

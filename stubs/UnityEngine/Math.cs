@@ -76,14 +76,7 @@ namespace UnityEngine
 			return current + difference / distance * maxDistanceDelta;
 		}
 
-		/// <summary>Turns the direction through the angle between the two, and moves the length in a straight line.</summary>
-		public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			Vector3 axis = Cross(a, b);
-			if (axis.magnitude < 1e-5f) return a + (b - a) * t;
-			return Quaternion.AngleAxis(Angle(a, b) * t, axis) * a.normalized * (a.magnitude + (b.magnitude - a.magnitude) * t);
-		}
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
 	}
