@@ -49,8 +49,7 @@ public class LobbyList : MonoBehaviour
 			{
 				if (friend.ServerLobbyId > 0)
 				{
-					GameObject entry;
-					entry = Instantiate(menuUserEntry, userListParent);
+					GameObject entry = Instantiate(menuUserEntry, userListParent);
 					entry.GetComponentInChildren<SteamAvatar>().SteamId = friend.Id;
 					entry.GetComponentInChildren<SteamAvatar>().Fetch();
 					entry.GetComponentInChildren<Text>().text = friend.Name;
@@ -65,8 +64,7 @@ public class LobbyList : MonoBehaviour
 			{
 				if (friend.IsOnline) // they are online
 				{
-					GameObject entry;
-					entry = Instantiate(menuUserEntry, userListParent);
+					GameObject entry = Instantiate(menuUserEntry, userListParent);
 					entry.GetComponentInChildren<SteamAvatar>().SteamId = friend.Id;
 					entry.GetComponentInChildren<SteamAvatar>().Fetch();
 					entry.GetComponentInChildren<Text>().text = friend.Name;
@@ -80,8 +78,7 @@ public class LobbyList : MonoBehaviour
 			{
 				if (!friend.IsOnline)   //they are not online
 				{
-					GameObject entry;
-					entry = Instantiate(menuUserEntry, userListParent);
+					GameObject entry = Instantiate(menuUserEntry, userListParent);
 					entry.GetComponentInChildren<SteamAvatar>().SteamId = friend.Id;
 					entry.GetComponentInChildren<SteamAvatar>().Fetch();
 					entry.GetComponentInChildren<Text>().text = friend.Name;

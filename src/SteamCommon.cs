@@ -48,8 +48,7 @@ public class SteamCommon : MonoBehaviour
             }
             foreach (ulong steamId in Client.Instance.Lobby.GetMemberIDs())
             {
-                GameObject entry;
-                entry = Instantiate(MultiplayerData.Instance.lobbyUserEntry, lobbyList);
+                GameObject entry = Instantiate(MultiplayerData.Instance.lobbyUserEntry, lobbyList);
                 entry.GetComponentInChildren<SteamAvatar>().SteamId = steamId;
                 entry.GetComponentInChildren<SteamAvatar>().Fetch();
                 entry.GetComponentInChildren<Text>().text = Client.Instance.Friends.GetName(steamId);

@@ -54,8 +54,7 @@ public class SteamUser : MonoBehaviour
 			case PacketType.Spawn:
 				if (!fromLobbyOwner) return true;
 				ulong steamId = ulong.Parse(packet.param0);
-				GameObject player;
-				player = Instantiate(MultiplayerData.Instance.playerObject);
+				GameObject player = Instantiate(MultiplayerData.Instance.playerObject);
 				player.transform.position = Convert.Vector3(packet.param1);
 				player.transform.rotation = Convert.Quaternion(packet.param2);
 				ShipSync shipSync = player.GetComponent<ShipSync>();
