@@ -169,9 +169,7 @@ public class Ship : MonoBehaviour
 
     public void startShooting(bool secondary)
     {
-        ShipWeapon[] weaponArray = GetComponentsInChildren<ShipWeapon>();
-
-        foreach (ShipWeapon weapon in weaponArray)
+        foreach (ShipWeapon weapon in GetComponentsInChildren<ShipWeapon>())
         {
             // Only weapons of the requested kind sound. Each of them needs a WeaponSound in its
             // children.
@@ -187,16 +185,14 @@ public class Ship : MonoBehaviour
         {
             SteamTransfer.sendPacket(
             new Packet(
-            PacketType.ShipWeaponStatus, sync.owner, true, secondary, null, null, null, null, null, null, null),
+            PacketType.ShipWeaponStatus, sync.owner, true, secondary),
             false);
         }
     }
 
     public void stopShooting(bool secondary)
     {
-        ShipWeapon[] weaponArray = GetComponentsInChildren<ShipWeapon>();
-
-        foreach (ShipWeapon weapon in weaponArray)
+        foreach (ShipWeapon weapon in GetComponentsInChildren<ShipWeapon>())
         {
             if (weapon.secondary == secondary)
             {
@@ -208,7 +204,7 @@ public class Ship : MonoBehaviour
         {
             SteamTransfer.sendPacket(
             new Packet(
-            PacketType.ShipWeaponStatus, sync.owner, false, secondary, null, null, null, null, null, null, null),
+            PacketType.ShipWeaponStatus, sync.owner, false, secondary),
             false);
         }
     }
