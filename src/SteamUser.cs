@@ -37,8 +37,8 @@ public class SteamUser : MonoBehaviour
 
 	public static bool ParseP2PData(ulong steamid, byte[] bytes, int length, int channel)
 	{
-		string description = System.Text.Encoding.UTF8.GetString(bytes, 0, length);
-		Packet packet = JsonUtility.FromJson<Packet>(description);
+		string data = System.Text.Encoding.UTF8.GetString(bytes, 0, length);
+		Packet packet = JsonUtility.FromJson<Packet>(data);
 		if (packetTracker) Debug.Log(packet.ToString());
 
 		bool fromLobbyOwner = steamid == Client.Instance.Lobby.Owner;
