@@ -31,7 +31,6 @@ public class PacketSerializer {
 
     private static object XmlDeserializeFromString(string objectData, Type type) {
         var serializer = new XmlSerializer(type);
-        object result;
         XmlReaderSettings settings = new XmlReaderSettings();
         // Rejecting DTDs and leaving no resolver stops incoming text from pulling in external
         // entities or expanding entity definitions.
@@ -39,8 +38,7 @@ public class PacketSerializer {
         settings.XmlResolver = null;
         using (TextReader reader = new StringReader(objectData))
         using (XmlReader xmlReader = XmlReader.Create(reader, settings)) {
-            result = serializer.Deserialize(xmlReader);
+            return serializer.Deserialize(xmlReader);
         }
-        return result;
     }
 }

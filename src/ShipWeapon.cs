@@ -12,7 +12,7 @@ public class ShipWeapon : MonoBehaviour
 			{
 				GameObject particle = Instantiate(detail.prefab, transform);
 				var col = particle.GetComponent<ParticleSystem>().collision;
-				col.collidesWith = LayerMask.GetMask(new string[] { "Team AI", "Ships Player", "Ships AI", "Map" });
+				col.collidesWith = LayerMask.GetMask("Team AI", "Ships Player", "Ships AI", "Map");
 				break;
 			}
 		}
